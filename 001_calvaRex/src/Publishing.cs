@@ -17,6 +17,7 @@ using System.Linq;
 using System.Xml.Linq;
 
 using ShareScanHelper;
+using obleVex;
 
 namespace calvaRex
 {

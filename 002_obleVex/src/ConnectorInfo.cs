@@ -14,6 +14,7 @@ namespace obleVex
     using System.Resources;
     using System.Runtime.InteropServices;
     using aldeNexTracing;
+    using TraceSourceType = obleVex.SDKAssemblyType;
 
     /// <summary>
     /// Provides information about a connector or document service assembly,

@@ -53,14 +53,14 @@ namespace obleVex
 			{
 				return null;
 			}
-			IEnumerable<FmlDictionary.FmlElementBase> imageControlsColl = FmlDictionary
+			IEnumerable<FmlElementBase> imageControlsColl = FmlDictionary
 				.GetElementswithProperty(formWithImages.ControlsNode.Control, "Image", "ControlsInsidePanel");
 
 			
 			string imagePath = string.Empty;
 			string imageFile = string.Empty;
 			System.Reflection.PropertyInfo pInfo = null;
-			foreach (FmlDictionary.FmlElementBase ctrl in imageControlsColl)
+			foreach (FmlElementBase ctrl in imageControlsColl)
 			{
 				// Reset per control so a control with no readable image does not reuse the
 				// previous control's path; an empty path fails the File.Exists check inside

@@ -259,6 +259,11 @@ namespace obleVex
         /// stack
         /// </summary>
         ProcessRawPages = 1002,
+
+        /// <summary>
+        /// The plug-in processes the final document itself, as for ProcessFinalDocument
+        /// </summary>
+        INTERNALPROCESSING = ProcessFinalDocument,
     }
 
     /// <summary>

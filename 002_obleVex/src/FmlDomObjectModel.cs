@@ -35,7 +35,7 @@ namespace obleVex
 	/// This class is for internal SDK use ONLY and may be changed without notice.
 	/// </summary>
 	[Serializable, XmlRoot("form"), ComVisible(false)]
-	public class Form : FmlDictionary.FmlElementBase , ICloneable
+	public class Form : FmlElementBase , ICloneable
 	{
 		#region ======  Fields ======
 		string _strConnector = null;
@@ -833,7 +833,7 @@ namespace obleVex
 	/// </summary>
 	[Serializable, XmlRoot("handler")]
 	[ComVisible(false)]
-	public class Handler : FmlDictionary.FmlElementBase
+	public class Handler : FmlElementBase
 	{
 		#region ======  Variables ======		
 		/// <summary>

@@ -14,6 +14,8 @@ using System.Diagnostics;
 using System.Threading;
 using System.Runtime.InteropServices;
 using aldeNexTracing;
+using Trace = aldeNexTracing.Trace;
+using TraceSourceType = obleVex.SDKAssemblyType;
 
 namespace obleVex
 {
@@ -155,6 +157,11 @@ namespace obleVex
             }
 
             Debugger.Log(0, "", exceptionMessage + "\n");
+        }
+
+        internal static void WriteLineSDK(this Exception exception, TraceLevel traceLevel)
+        {
+            (traceLevel + ": " + FormatException(exception)).WriteLineSDK(3);
         }
 
         internal static void WriteLineSDK(this string message)

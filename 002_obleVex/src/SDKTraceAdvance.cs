@@ -11,6 +11,8 @@ using System.Diagnostics;
 using System.Threading;
 using System.Runtime.InteropServices;
 using aldeNexTracing;
+using Trace = aldeNexTracing.Trace;
+using TraceSourceType = obleVex.SDKAssemblyType;
 
 namespace obleVex
 {

@@ -75,13 +75,13 @@ namespace WelsaRix
         [ComRegisterFunction]
         public static void RegisterClass(Type classtoRegisterType)
         {
-            EcopyRegistry.RegisterClass(classtoRegisterType, ConnectorInfo.GetAssemblyType(classtoRegisterType));
+            AldenexRegistry.RegisterClass(classtoRegisterType, ConnectorInfo.GetAssemblyType(classtoRegisterType));
         }
 
         [ComUnregisterFunction]
         public static void UnregisterClass(Type classtoUnregisterType)
         {
-            EcopyRegistry.UnregisterClass(classtoUnregisterType, ConnectorInfo.GetAssemblyType(classtoUnregisterType));
+            AldenexRegistry.UnregisterClass(classtoUnregisterType, ConnectorInfo.GetAssemblyType(classtoUnregisterType));
         }
 
         private void clearInboxImage()
