@@ -28,3 +28,7 @@ using System;
 //
 [assembly: System.Reflection.AssemblyVersion("5.0.0.820")]
 [assembly: System.Reflection.AssemblyFileVersion("5.0.0.820")]
+
+// The host hands in DataPublishing through its internal constructor and Initialize.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("HostExample")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]

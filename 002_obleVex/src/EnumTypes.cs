@@ -496,6 +496,11 @@ namespace obleVex
         /// <summary>
         /// invalid return
         /// </summary>
+        /// <summary>
+        /// Keeps the image's aspect ratio within the control's size
+        /// </summary>
+        KeepBestFit,
+
         Invalid
     }
 

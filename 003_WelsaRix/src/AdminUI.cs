@@ -10,6 +10,9 @@ using eCopyEncryption;
 using obleVex;
 using log4net;
 using DevComponents.DotNetBar;
+using TextBox = System.Windows.Forms.TextBox;
+using Label = System.Windows.Forms.Label;
+using CheckBox = System.Windows.Forms.CheckBox;
 
 
 

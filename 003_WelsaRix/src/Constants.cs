@@ -64,4 +64,18 @@ namespace WelsaRix
         public const string pnlSearch = "pnlSearch";
         public const string lblMessage = "lblMessage";
     }
+
+    /// <summary>
+    /// The address books kept in the session, as stored in clsAddressBook.Type and
+    /// Session.TypeAddressBook.
+    /// </summary>
+    public enum AddressBookType
+    {
+        WelsaRix,
+        Exchange,
+        FilterWelsaRix,
+        FilterExchange,
+        SelectedWelsaRix,
+        SelectedExchange,
+    }
 }

@@ -31,7 +31,7 @@ namespace WelsaRix
                 GenerateTopBar();
                 GenerateInboxRow();
                 sendChangesOnly = false;
-                this.Refresh = BoolOptions.attrib_no;
+                this.Refresh = BoolOptions.Invalid;
             }
             catch (Exception ex)
             {
@@ -191,7 +191,7 @@ namespace WelsaRix
                 {
                     #region DateList
                     Label lblDate = new Label();
-                    lblDate.TextAlign = ControlTextAlign.TextAlignLeft;
+                    lblDate.TextAlign = ControlTextAlign.MiddleLeft;
                     lblDate.Id = "lblDate" + i;
                     lblDate.Height = listRowHeight;
                     lblDate.Width = lblDateWidth;
@@ -206,7 +206,7 @@ namespace WelsaRix
 
                     #region MsgNoList
                     Button btnMsgNo = new Button();
-                    btnMsgNo.TextAlign = ControlTextAlign.TextAlignRight;
+                    btnMsgNo.TextAlign = ControlTextAlign.MiddleRight;
                     btnMsgNo.Id = "btnMsgNo" + i;
                     btnMsgNo.Height = listRowHeight;
                     btnMsgNo.Width = btnMsgNoWidth;
@@ -226,7 +226,7 @@ namespace WelsaRix
 
                     #region SenderList
                     Label lblSender = new Label();
-                    lblSender.TextAlign = ControlTextAlign.TextAlignLeft;
+                    lblSender.TextAlign = ControlTextAlign.MiddleLeft;
                     lblSender.Id = "lblSender" + i;
                     lblSender.Height = listRowHeight;
                     lblSender.Width = lblSenderWidth;
@@ -238,7 +238,7 @@ namespace WelsaRix
 
                     #region PagesList
                     Label lblPages = new Label();
-                    lblPages.TextAlign = ControlTextAlign.TextAlignRight;
+                    lblPages.TextAlign = ControlTextAlign.MiddleRight;
                     lblPages.Id = "lblPages" + i;
                     lblPages.Height = listRowHeight;
                     lblPages.Width = lblPagesWidth;
@@ -250,7 +250,7 @@ namespace WelsaRix
 
                     #region StatusList
                     Label lblStatus = new Label();
-                    lblStatus.TextAlign = ControlTextAlign.TextAlignLeft;
+                    lblStatus.TextAlign = ControlTextAlign.MiddleLeft;
                     lblStatus.Id = "lblStatus" + i;
                     lblStatus.Height = listRowHeight;
                     lblStatus.Width = lblStatusWidth;
@@ -325,7 +325,7 @@ namespace WelsaRix
             {
                 BindFilter();
                 sendChangesOnly = false;
-                this.Refresh = BoolOptions.attrib_no;
+                this.Refresh = BoolOptions.Invalid;
             }
             catch (Exception ex)
             {
@@ -355,7 +355,7 @@ namespace WelsaRix
                 // form.
                 this.btnSearch_Click(curRequest, out responseForm, ref sendChangesOnly);
                 sendChangesOnly = false;
-                this.Refresh = BoolOptions.attrib_no;
+                this.Refresh = BoolOptions.Invalid;
             }
             catch (Exception ex)
             {
@@ -556,7 +556,7 @@ namespace WelsaRix
 
                 Handler clickHandler = new Handler();
                 clickHandler.Id = controlID + "_Click";
-                clickHandler.Notify = BoolOptions.attrib_no;
+                clickHandler.Notify = BoolOptions.Invalid;
                 clickHandler.Source = "main";
                 HandlersNode.Add(clickHandler);
             }

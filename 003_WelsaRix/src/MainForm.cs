@@ -78,7 +78,7 @@ namespace WelsaRix
             {
                 // Clearing first keeps repeated loads from appending a second set of the three
                 // items.
-                pnlFaxOptions.Clear = BoolOptions.TRUE;
+                pnlFaxOptions.Clear = BoolOptions.True;
 
                 pnlFaxOptions.ItemsDictionary.Add(new ListBoxItem("Low", "10"));
                 pnlFaxOptions.ItemsDictionary.Add(new ListBoxItem("Default", "50"));
@@ -180,9 +180,9 @@ namespace WelsaRix
                 ((TextBox)pnlQuickFax.ControlsInsidePanel[0]).Text = mediator.Session.MainPage.strFaxNo;
 
                 if (mediator.Session.MainPage.bIsRawFax)
-                    ((CheckBox)pnlQuickFax.ControlsInsidePanel[1]).Checked = BoolOptions.TRUE;
+                    ((CheckBox)pnlQuickFax.ControlsInsidePanel[1]).Checked = BoolOptions.True;
                 else
-                    ((CheckBox)pnlQuickFax.ControlsInsidePanel[1]).Checked = BoolOptions.FALSE;
+                    ((CheckBox)pnlQuickFax.ControlsInsidePanel[1]).Checked = BoolOptions.False;
 
                 ((TextBox)pnlRecipient.ControlsInsidePanel[0]).Text = mediator.Session.MainPage.strRecipientName;
                 ((TextBox)pnlRecipient.ControlsInsidePanel[1]).Text = mediator.Session.MainPage.strRecipientCompany;

@@ -256,7 +256,7 @@ namespace WelsaRix
 
             try
             {
-                using (Image image = Image.FromFile(fileName))
+                using (Image image = System.Drawing.Image.FromFile(fileName))
                 {
                     // The first frame dimension of a multipage TIFF is the page dimension, so the
                     // frame count is the page count.

@@ -424,7 +424,7 @@ namespace WelsaRix
             dt.Columns.Add("Date", typeof(DateTime));
             dt.Columns.Add("Sender", typeof(string));
             dt.Columns.Add("Status", typeof(string));
-            dt.PrimaryKey = new DataColumn[1] { dt.Columns["AddressId"] };
+            dt.PrimaryKey = new DataColumn[1] { dt.Columns["MessageId"] };
             return dt;
         }
     }

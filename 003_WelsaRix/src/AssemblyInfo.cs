@@ -1,0 +1,8 @@
+[assembly: System.Reflection.AssemblyTitle("WelsaRix")]
+[assembly: System.Reflection.AssemblyDescription("WelsaRix fax connector")]
+[assembly: System.Reflection.AssemblyCompany("Example Vendor")]
+[assembly: System.Reflection.AssemblyProduct("WelsaRix")]
+[assembly: System.Reflection.AssemblyVersion("5.0.0.1")]
+[assembly: obleVex.AssemblyType(obleVex.SDKAssemblyType.Connector)]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("HostExample")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
