@@ -72,6 +72,8 @@ namespace calvaRex
             SessionLogon = false;
             CommonAccessCard = false;
             Identification = false;
+            CostRecovery = false;
+            EmailAddress = string.Empty;
             UserName = string.Empty;
             Password = string.Empty;
             Domain = string.Empty;

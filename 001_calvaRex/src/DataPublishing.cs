@@ -6,7 +6,12 @@
  * pass their values to that instance. The CleanUp methods reset that state between jobs.
  */
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.Remoting;
+using System.Xml.Linq;
 
 namespace calvaRex
 {
@@ -51,6 +56,35 @@ namespace calvaRex
 
         internal bool Initialize(string DataPublishingXml)
         {
+            // Each <item name value> of the host's XML (the form GetXml writes) sets the
+            // publishing or credentials property of that name, or else is added as an item.
+            foreach (XElement item in XElement.Parse(DataPublishingXml).Elements("item"))
+            {
+                string name = (string)item.Attribute("name");
+                string value = (string)item.Attribute("value") ?? string.Empty;
+                if (!SetProperty(DocumentServiceImp, name, value) && !SetProperty(CredentialsImp, name, value))
+                    DocumentServiceImp.AddItem(name, value);
+            }
+            return true;
+        }
+
+        private static bool SetProperty(object target, string name, string value)
+        {
+            PropertyInfo property = target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase);
+            if (property == null || property.GetSetMethod(true) == null)
+                return false;
+            Type type = property.PropertyType;
+            string[] parts = value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            object converted;
+            if (type == typeof(List<string>))
+                converted = new List<string>(parts);
+            else if (type == typeof(List<int>))
+                converted = parts.Select(int.Parse).ToList();
+            else if (type.IsEnum)
+                converted = Enum.Parse(type, value, true);
+            else
+                converted = Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+            property.SetValue(target, converted, null);
             return true;
         }
 

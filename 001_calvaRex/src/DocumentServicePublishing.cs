@@ -84,7 +84,11 @@ namespace calvaRex
         /// Gets or sets the number of final documents that exist after page removal and seperation has occured.  This becomes useful in Multi task publishing because
         /// By default, only <see cref="FinalDocuments"/> is setup and not all documents that are available in publishing.
         /// </summary>
-        public int FinalDocumentCount { get; set; }
+        public new int FinalDocumentCount
+        {
+            get { return base.FinalDocumentCount; }
+            set { base.FinalDocumentCount = value; }
+        }
 
         /// <summary>
         /// Gets or sets the list of final documents ready for publishing.

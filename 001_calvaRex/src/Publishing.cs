@@ -381,8 +381,8 @@ namespace calvaRex
                     // below, outside the lock.
                     results = from element in _publishingFieldsXmlElem.Elements()
                               where (element.Attribute("id") != null && element.Attribute("id").Value == Name &&
-                                  element.Attribute("valueId") != null && element.Attribute("valueSource").Value == ConnectorProgId &&
-                                    (element.Attribute("valueProfileId").Value == ConnectorProfile || element.Attribute("valueProfileId").Value == "Common Keys") &&
+                                  element.Attribute("valueId") != null && element.GetAttributeValue("valueSource") == ConnectorProgId &&
+                                    (element.GetAttributeValue("valueProfileId") == ConnectorProfile || element.GetAttributeValue("valueProfileId") == "Common Keys") &&
                                   string.Compare((element.GetAttributeValue("status")), "invalid", true) != 0 &&
                                   string.Compare((element.GetAttributeValue("valueStatus")), "invalid", true) != 0)
                               select element;
@@ -423,13 +423,13 @@ namespace calvaRex
                         {
                             object outPutValue = null;
                             // A DateTime bound for a string key is formatted with the culture
-                            // named by FormatLang. If FormatLang names no culture, the constructor
+                            // whose hex LCID FormatLang holds. If FormatLang holds no valid LCID, the constructor
                             // throws, and the catch below logs it.
                             if (sourceValue.GetType() == typeof(DateTime) && outPutKey == typeof(string))
                             {
                                 // If the connector returns date/time objects, they should present it in selected pd language regardless of its value type.
 
-                                System.IFormatProvider format = new System.Globalization.CultureInfo(FormatLang, true);
+                                System.IFormatProvider format = new System.Globalization.CultureInfo(Convert.ToInt32(FormatLang, 16), true);
                                 outPutValue = ((DateTime)sourceValue).ToString(format);    
                             }
                             else
@@ -466,7 +466,7 @@ namespace calvaRex
                     }
                     else if (sourceValue.GetType() == typeof(String))
                     {
-                        System.IFormatProvider format = new System.Globalization.CultureInfo(FormatLang, true);
+                        System.IFormatProvider format = new System.Globalization.CultureInfo(Convert.ToInt32(FormatLang, 16), true);
                         // Parses with the FormatLang culture. Because of NoCurrentDateDefault, a
                         // time-only string such as "14:30" gets the date 1/1/0001 instead of
                         // today.
