@@ -86,8 +86,11 @@ namespace DevComponents.DotNetBar
     }
 
     /// <summary>Shows the panel of the selected tab and hides the others.</summary>
-    public class TabControl : System.Windows.Forms.Panel
+    public class TabControl : System.Windows.Forms.Panel, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { SelectedTabIndex = _selectedTabIndex; }
+
         private int _selectedTabIndex;
         public List<TabItem> Tabs { get; } = new List<TabItem>();
         public TabColorScheme ColorScheme { get; } = new TabColorScheme();
