@@ -13,6 +13,7 @@ using obleVex;
 using WelsaRix;
 using Control = System.Windows.Forms.Control;
 using Form = System.Windows.Forms.Form;
+using License = obleVex.License;
 
 namespace HostExample
 {
@@ -89,7 +90,7 @@ namespace HostExample
         }
 
         /// <summary>A device session: publishing data, licence, profile, then the posted requests.</summary>
-        public static void Device(string profilesXml)
+        public static MainControl CreateDevice(string profilesXml)
         {
             // Forms are read from the plug-in's data folder, where an installer puts them.
             string dataPath = ConnectorInfo.GetDataPath(typeof(MainControl));
@@ -112,15 +113,28 @@ namespace HostExample
             control.GetScanJobInfo += (ref string message) => 0;
             control.CreateFinalDocument += (ref string message) => 0;
             control.Initialize(profilesXml);
+            return control;
+        }
+
+        /// <summary>Posts one FML request; the response, or the error text when it fails.</summary>
+        public static string Post(MainControl control, string request, out bool ok)
+        {
+            object response = null;
+            try { ok = control.Post(request, ref response); }
+            catch (Exception ex) { ok = false; return ex.Message; }
+            return ok ? (string)response : control.LastError;
+        }
+
+        public static void Device(string profilesXml)
+        {
+            MainControl control = CreateDevice(profilesXml);
 
             foreach (string file in Directory.GetFiles(Path.Combine(Here, "requests"), "*.xml").OrderBy(f => f))
             {
-                object response = null;
                 bool ok;
-                try { ok = control.Post(File.ReadAllText(file), ref response); }
-                catch (Exception ex) { ok = false; response = ex.Message; }
+                string response = Post(control, File.ReadAllText(file), out ok);
                 Console.WriteLine("== " + Path.GetFileName(file) + " -> " + ok);
-                Console.WriteLine(ok ? response : control.LastError);
+                Console.WriteLine(response);
             }
         }
     }
