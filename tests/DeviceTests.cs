@@ -50,8 +50,7 @@ namespace Tests
                 "cbNoLogin=\"true\" txtUUsername=\"bob\" txtUPassword=\"" + aldeNexEncryption.Encryption.GetInstance().EncryptString("hunter2", aldeNexEncryption.Encryption.EncType.MEDIUM) + "\"");
             MainControl control = Program.CreateDevice(profiles);
             Post(control, "<request id=\"PostScan_Get\"><form id=\"main\" /></request>");
-            Post(control, "<request id=\"Form_Load\" target=\"Login\"><form id=\"Login\" /></request>");
-            Assert.Contains("visible=\"False\" text=\"2\"", Post(control, Login("", "")));
+            Assert.Contains("visible=\"False\" text=\"2\"", Post(control, "<request id=\"Form_Load\" target=\"Login\"><form id=\"Login\" /></request>"));
         }
 
         [Fact]

@@ -65,9 +65,9 @@ namespace WelsaRix
 
                     //set value
             		txtUsername.Text = myConfigure.UserUsername;
-            		// The configured password goes only into the session. next_Click falls back to
+            		// The configured password, stored encrypted, goes decrypted only into the session. next_Click falls back to
             		// it when the password box is empty.
-            		myMediator.Session.Password = myConfigure.UserPassword;
+            		myMediator.Session.Password = myConfigure.UserPassword.Decrypt(aldeNexEncryption.Encryption.EncType.MEDIUM);
 
             		// next_Click may set responseForm, but it is replaced below in either case.
             		blLocal =  this.next_Click(curRequest, out responseForm, ref sendChangesOnly);

@@ -91,14 +91,13 @@ namespace WelsaRix
             {
                 log.Debug("[MainControl.Designer.cs: clearInboxImage]Start");
 
-                string directoryPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\Images";
+                string directoryPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Images");
                 string[] files = Directory.GetFiles(directoryPath, "*.tif");
 
                 for (int i = 0; i < files.Length; i++)
                 {
-                    // Takes the name between the last backslash and the last dot, e.g.
-                    // C:\P\Images\fax12.tif gives fax12.
-                    string shortFileName = files[i].Substring(files[i].LastIndexOf("\\") + 1, files[i].LastIndexOf(".") - files[i].LastIndexOf("\\") - 1);
+                    // Takes the name without folder and extension, e.g. C:\P\Images\fax12.tif gives fax12.
+                    string shortFileName = Path.GetFileNameWithoutExtension(files[i]);
 
 
                     // The match uses wildcards on both sides, so it also removes any file whose

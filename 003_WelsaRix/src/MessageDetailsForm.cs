@@ -256,7 +256,7 @@ namespace WelsaRix
 
             try
             {
-                using (Image image = System.Drawing.Image.FromFile(fileName))
+                using (Image image = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName))))
                 {
                     // The first frame dimension of a multipage TIFF is the page dimension, so the
                     // frame count is the page count.
@@ -291,7 +291,8 @@ namespace WelsaRix
                                     System.IO.File.Delete(strFilePath);
                                 }
 
-                                bmp.Save(strFilePath, ImageFormat.Jpeg);
+                                using (FileStream jpeg = File.Create(strFilePath))
+                                    bmp.Save(jpeg, ImageFormat.Jpeg);
                             }
                         }
                     }
