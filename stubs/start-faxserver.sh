@@ -6,7 +6,7 @@ set -e
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 PGBIN=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)
 DATA=/tmp/faxserver-pg
-RUN="runuser -u postgres --"
+RUN="runuser -u postgres --"; [ "$(id -u)" -ne 0 ] && RUN="sudo -u postgres"
 pkill -f FaxServer.exe || true
 [ -f $DATA/postmaster.pid ] && $RUN $PGBIN/pg_ctl -D $DATA stop -m fast || true
 rm -rf $DATA && mkdir -p $DATA && chown postgres $DATA
