@@ -103,6 +103,7 @@ namespace Tests
             string details = Post(control, "<request id=\"Form_Load\" target=\"MessageDetails\"><form id=\"MessageDetails\" /></request>");
             Assert.Contains("Quarterly report", details);
             Assert.Contains("<picturebox", details);
+            Assert.Contains("<file id=\"1-0.jpg\" data=\"/9j/", details);
         }
 
         [Fact]

@@ -91,7 +91,7 @@ namespace WelsaRix
             {
                 log.Debug("[MainControl.Designer.cs: clearInboxImage]Start");
 
-                string directoryPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Images");
+                string directoryPath = ConnectorInfo.GetImagesPath(typeof(MainControl));
                 string[] files = Directory.GetFiles(directoryPath, "*.tif");
 
                 for (int i = 0; i < files.Length; i++)

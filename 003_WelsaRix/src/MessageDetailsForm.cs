@@ -212,9 +212,8 @@ namespace WelsaRix
                     return isSuccess;
                 }
 
-                // GetFilePath is expected to end with a separator, because "Images\" is appended
-                // directly.
-                string strFolderPath = mediator.GetFilePath() + @"Images\";
+                // The connector's images folder, which the response reads the page images from.
+                string strFolderPath = ConnectorInfo.GetImagesPath(mediator.GetType()) + @"\";
                 // The extra backslash makes a doubled separator, which Windows path handling
                 // accepts. The file name is the message id, so viewing the same message again
                 // overwrites the file.
