@@ -107,7 +107,7 @@ namespace Tests
             Assert.True(AdminTrace.Init(typeof(MainControl).Assembly));
             string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AjaxLogs", "fxcEv5.ajax.log");
             DeviceTests.Post(control, "<request id=\"Form_Load\" target=\"Login\"><form id=\"Login\" /></request>");
-            Assert.True(File.Exists(log) || File.Exists(log.Replace("AjaxLogs" + Path.DirectorySeparatorChar, "AjaxLogs\\")));
+            Assert.True(File.Exists(log));
         }
     }
 }
