@@ -56,6 +56,11 @@ namespace Tests
             Assert.Equal("C042", data.Publishing.GetItem("ClientId"));
             Assert.Contains("<item name=\"ALDENEX_CLIENT_ID\" value=\"C042\" />", data.Publishing.GetXml());
 
+            List<string> destinations = data.Publishing.DestinationList;
+            destinations.Add("fax");
+            data.Publishing.DestinationList = destinations;
+            Assert.Equal(new[] { "fax" }, data.Publishing.DestinationList);
+
             data.DocumentServicePublishing.FinalDocumentCount = 3;
             Assert.Equal(3, data.Publishing.FinalDocumentCount);
 

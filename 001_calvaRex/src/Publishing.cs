@@ -898,7 +898,7 @@ namespace calvaRex
         }
         internal void SetList<T>(List<T> source, List<T> dest)
         {
-            if (source == null || dest == null)
+            if (source == null || dest == null || ReferenceEquals(source, dest))
                 return;
             // With T the same for both lists, the runtime types differ only when one list is a
             // subclass of List<T>, and then nothing is copied.
