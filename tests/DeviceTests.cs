@@ -122,5 +122,24 @@ namespace Tests
                 Assert.Equal("Signed contract", command.ExecuteScalar());
             }
         }
+
+        class SecondDocumentOnly : obleVex.FinalDocumentProcess
+        {
+            public SecondDocumentOnly(obleVex.ShareScanManagerComm parent) : base(parent) { }
+            public override bool ProcessDocument(string documentName, obleVex.Form infoForm, obleVex.DocumentProcessType docProcessType)
+            {
+                return documentName == "second.tif";
+            }
+        }
+
+        [Fact]
+        public void Processing_fails_when_an_earlier_document_fails()
+        {
+            MainControl control = Program.CreateDevice(Profiles);
+            var comm = (obleVex.ShareScanManagerComm)typeof(obleVex.MainUserControl).GetProperty("ShareScanManagerComm",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control);
+            comm.Publishing.FinalDocuments.Add("second.tif");
+            Assert.False(new SecondDocumentOnly(comm).BeginProcessing(null, obleVex.DocumentProcessType.ProcessFinalDocument));
+        }
     }
 }

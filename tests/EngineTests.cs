@@ -22,6 +22,9 @@ namespace Tests
             Assert.Contains("<response>", DeviceTests.Post(control, "<request id=\"PostScan_Get\"><form id=\"main\" /></request>"));
             Assert.Equal("<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<response />".Replace("\r\n", Environment.NewLine),
                 DeviceTests.Post(control, "<request id=\"NoSuchHandler\"><form id=\"Login\" /></request>"));
+            Navigation navigation = new Navigation();
+            navigation[NavButtonIds.Home] = new Navbutton("home");
+            Assert.Equal("home", navigation[NavButtonIds.Home].Id);
         }
 
         [Fact]

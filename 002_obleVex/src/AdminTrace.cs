@@ -131,7 +131,10 @@ namespace obleVex
                 FileStream file = new FileStream(logFilename, System.IO.FileMode.Append, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite);
 
                 // The stream stays open and is reused by every later WriteLine for this ID. A
-                // second Init for the same ID replaces the registered entry.
+                // second Init for the same ID closes and replaces the registered entry.
+                FileStream previous;
+                if (Instance._logFilesDict.TryGetValue(connectorId, out previous))
+                    previous.Close();
                 Instance._logFilesDict[connectorId] = file;
 
                 return true;

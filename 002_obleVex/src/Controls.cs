@@ -117,7 +117,7 @@ namespace obleVex
                 {
                     // if the above element is itself a collection of compound elements then
                     // this method is called recursively.
-                    retVal = toElementBase.Merge(fromElementBase.Value);
+                    retVal |= toElementBase.Merge(fromElementBase.Value);
                 }
             }
             return retVal;

@@ -214,10 +214,10 @@ namespace obleVex
 					string.Format("{0}_32{1}", System.IO.Path.GetFileNameWithoutExtension(imageFileName), System.IO.Path.GetExtension(imageFileName)));
 
 				//If image is exactly of required size, then just send that image
-				if (curImage.Width == newImageSize || curImage.Height == newImageSize)
+				if (curImage.Width == newImageSize && curImage.Height == newImageSize)
 				{
-					// Either dimension matching the target size is enough to send the source
-					// unchanged, so a 32x100 image is used as is.
+					// Both dimensions must match the target size to send the source unchanged, so
+					// a 32x100 image is resized.
 					saveImageFile = imageFileName;
 				}else if (System.IO.File.Exists(sizedImageFile))
 				{
@@ -232,8 +232,10 @@ namespace obleVex
 					// above and skip resizing; an existing cached file is reused even if the
 					// source image changed since.
 					imageFile32x32.Save(sizedImageFile);
+					imageFile32x32.Dispose();
 					saveImageFile = sizedImageFile;
 				}
+				curImage.Dispose();
 
 				//Get base64 image value
 				eImageFile = ImageFile.CreateFmlNode(saveImageFile, publishingInst);

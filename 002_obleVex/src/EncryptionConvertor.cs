@@ -89,8 +89,9 @@ namespace obleVex
         public string EncryptTo5X(string encodedText)
         {
             string decoded = DecryptFrom4X(encodedText);
-            // Whatever DecryptFrom4X returns is encrypted as is, including its empty result when
-            // the convertor is unavailable.
+            // An empty result means the convertor is unavailable or failed; nothing is encrypted.
+            if (String.IsNullOrEmpty(decoded))
+                return String.Empty;
             string encrypted = Encryption.GetInstance().EncryptString(decoded,Encryption.EncType.Aes);
             return encrypted;
         }

@@ -50,9 +50,8 @@ namespace obleVex
         /// <param name="docProcessType"></param>
         public virtual bool BeginProcessing(Form infoForm, DocumentProcessType docProcessType)
         {
-            // Overwritten by every ProcessDocument call, so only the last document's result is
-            // returned: if the first of two documents returns false and the second true,
-            // BeginProcessing returns true.
+            // Every document is still processed, but one ProcessDocument that returns false makes
+            // BeginProcessing return false.
             bool retVal = true;
             // Passed by ref to the manager's Fire_ calls so it can carry the manager's error text
             // into the thrown exception.
@@ -93,7 +92,7 @@ namespace obleVex
                         // the same infoForm and process type.
                         foreach (string finalDocument in ManagerComm.Publishing.FinalDocuments)
                         {
-                            retVal = ProcessDocument(finalDocument, infoForm, docProcessType);
+                            retVal &= ProcessDocument(finalDocument, infoForm, docProcessType);
                         }
                         break;
 
@@ -115,7 +114,7 @@ namespace obleVex
 
                         foreach (string scannedDocument in ManagerComm.Publishing.ScannedDocuments)
                         {
-                            retVal = ProcessDocument(scannedDocument, infoForm, docProcessType);
+                            retVal &= ProcessDocument(scannedDocument, infoForm, docProcessType);
                         }
                         break;
 
@@ -131,7 +130,7 @@ namespace obleVex
 
                         foreach (string scannedDocument in ManagerComm.Publishing.ScannedDocuments)
                         {
-                            retVal = ProcessDocument(scannedDocument, infoForm, docProcessType);
+                            retVal &= ProcessDocument(scannedDocument, infoForm, docProcessType);
                         }
                         break;
                 }
@@ -148,10 +147,11 @@ namespace obleVex
             catch (Exception ex)
             {
                 // The manager's message follows the period with no space between them. The text is
-                // stored in LastError, then throw rethrows the original exception with its stack
+                // stored in LastError when there is a manager, then throw rethrows the original exception with its stack
                 // trace intact.
                 string exceptionMessage = String.Format("Failed to create the Final Document.{0}", ex.Message);
-                ManagerComm.LastError = exceptionMessage;
+                if (ManagerComm != null)
+                    ManagerComm.LastError = exceptionMessage;
                 throw;
             }
         }

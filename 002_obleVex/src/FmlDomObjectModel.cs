@@ -189,10 +189,10 @@ namespace obleVex
 				}
 
 				//Call clone method from mediator to create a clone of mediator
-				PropertyInfo pInfo = _mediator.GetType().GetProperty("Clone", typeof(object));
-				if (pInfo != null)
+				MethodInfo mInfo = _mediator.GetType().GetMethod("Clone", System.Type.EmptyTypes);
+				if (mInfo != null)
 				{
-					eObj._mediator = pInfo.GetValue(_mediator, null);
+					eObj._mediator = mInfo.Invoke(_mediator, null);
 				}
 			}
 			return eObj;
@@ -698,7 +698,7 @@ namespace obleVex
 				Form curForm = null;
 
 				// Cache lookup by key; on a miss with create set, CreateForm loads the file and
-				// adds the form to the cache under the id read from the file.
+				// adds the form to the cache under the same key.
 				if (_formsDict.ContainsKey(strFormId))
 				{
 					curForm = _formsDict[strFormId];
@@ -749,10 +749,10 @@ namespace obleVex
 					//	Add to form collection
 					if (addtoFormsCollection)
 					{
-						// Keyed by the Id inside the file, not by strFormId, and Add throws if
-						// that Id is already cached, which surfaces as the wrapped exception
+						// Keyed by strFormId, the key the indexer looks up, and Add throws if
+						// that id is already cached, which surfaces as the wrapped exception
 						// below.
-						_formsDict.Add(curFormObject.Id, curFormObject);
+						_formsDict.Add(strFormId, curFormObject);
 					}
 
 					//	Set form mediator

@@ -271,8 +271,8 @@ namespace obleVex
                 if (ShareScanManagerComm != null)
                 {
                     // The comm may write the value back through the ref parameter; its bool result
-                    // is not used.
-                    ShareScanManagerComm.GetProperty((SDKProperties)propertyType, ref propertyValue);
+                    // is returned.
+                    return ShareScanManagerComm.GetProperty((SDKProperties)propertyType, ref propertyValue);
                 }
             }
             catch (TargetInvocationException argh)
@@ -286,7 +286,7 @@ namespace obleVex
                 throw;
             }
 
-            // True is returned whenever no exception escapes, whatever the comm reported.
+            // True is returned when an override of the property returns no comm.
             return true;
         }
 

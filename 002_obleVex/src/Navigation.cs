@@ -226,7 +226,7 @@ namespace obleVex
 
             set
             {
-                this[name.ToString()] = value;
+                this[name.ToString().ToLowerInvariant()] = value;
             }
         }
         #endregion Public Properties

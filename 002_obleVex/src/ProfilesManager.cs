@@ -17,6 +17,7 @@ namespace obleVex
 	public class ProfilesManager
 	{
 		private XmlSerializer _profilesSerializer;
+		private static readonly System.Collections.Generic.Dictionary<Type, XmlSerializer> _serializers = new System.Collections.Generic.Dictionary<Type, XmlSerializer>();
 		private XmlSerializerNamespaces _serializerNamespace;
 		private Type _profileType = null;
 		public ProfilesManager()
@@ -43,7 +44,11 @@ namespace obleVex
 			attributes.XmlElements.Add(xmlArrayAttribute);
 			XmlAttributeOverrides attributeOverrides = new XmlAttributeOverrides();
 			attributeOverrides.Add(typeof(Profiles), "profile", attributes);
-			_profilesSerializer = new XmlSerializer(typeof(Profiles), attributeOverrides);
+			// A serializer built with overrides generates a new assembly each time, so one is
+			// kept per profile type.
+			lock (_serializers)
+				if (!_serializers.TryGetValue(profileType, out _profilesSerializer))
+					_serializers[profileType] = _profilesSerializer = new XmlSerializer(typeof(Profiles), attributeOverrides);
 			_profileType = profileType;
 
 		}

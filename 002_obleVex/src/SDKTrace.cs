@@ -130,11 +130,11 @@ namespace obleVex
 
             if (SDKTrace.IsTracingEnabled())
             {
-                // Used when ShareScanManagerComm has no trace-source slot; otherwise the value
-                // stored in this thread's slot replaces it.
+                // Used when ShareScanManagerComm has no trace-source slot or this thread stored
+                // nothing in it; otherwise the value stored in this thread's slot replaces it.
                 TraceSourceType traceSourceType = (TraceSourceType)1000;
                 if (ShareScanManagerComm.LocalSlotForTraceSourceType != null)
-                    traceSourceType = (TraceSourceType)Thread.GetData(ShareScanManagerComm.LocalSlotForTraceSourceType);
+                    traceSourceType = (TraceSourceType)(Thread.GetData(ShareScanManagerComm.LocalSlotForTraceSourceType) ?? traceSourceType);
 
                 Trace.WriteLineWithMethodNameLineNo(exceptionMessage, Thread.CurrentThread.ManagedThreadId, traceSourceType, 2);
             }
@@ -151,7 +151,7 @@ namespace obleVex
             {
                 TraceSourceType traceSourceType = (TraceSourceType)1000;
                 if (ShareScanManagerComm.LocalSlotForTraceSourceType != null)
-                    traceSourceType = (TraceSourceType)Thread.GetData(ShareScanManagerComm.LocalSlotForTraceSourceType);
+                    traceSourceType = (TraceSourceType)(Thread.GetData(ShareScanManagerComm.LocalSlotForTraceSourceType) ?? traceSourceType);
 
                 Trace.WriteLineWithMethodNameLineNo(exceptionMessage, Thread.CurrentThread.ManagedThreadId, traceSourceType, frameNo);
             }
@@ -170,7 +170,7 @@ namespace obleVex
             {
                 TraceSourceType traceSourceType = (TraceSourceType)1000;
                 if (ShareScanManagerComm.LocalSlotForTraceSourceType != null)
-                    traceSourceType = (TraceSourceType)Thread.GetData(ShareScanManagerComm.LocalSlotForTraceSourceType);
+                    traceSourceType = (TraceSourceType)(Thread.GetData(ShareScanManagerComm.LocalSlotForTraceSourceType) ?? traceSourceType);
 
                 Trace.WriteLineWithMethodNameLineNo(message, Thread.CurrentThread.ManagedThreadId, traceSourceType, 2);
             }
@@ -184,7 +184,7 @@ namespace obleVex
             {
                 TraceSourceType traceSourceType = (TraceSourceType)1000;
                 if (ShareScanManagerComm.LocalSlotForTraceSourceType != null)
-                    traceSourceType = (TraceSourceType)Thread.GetData(ShareScanManagerComm.LocalSlotForTraceSourceType);
+                    traceSourceType = (TraceSourceType)(Thread.GetData(ShareScanManagerComm.LocalSlotForTraceSourceType) ?? traceSourceType);
 
                 Trace.WriteLineWithMethodNameLineNo(message, Thread.CurrentThread.ManagedThreadId, traceSourceType, frameNo);
             }
@@ -210,7 +210,7 @@ namespace obleVex
             {
                 strBuilder.AppendLine("Data:");
 
-                foreach (string key in exception.Data.Keys)
+                foreach (object key in exception.Data.Keys)
                 {
                     strBuilder.AppendLine(String.Format("   {0}={1}", key, exception.Data[key]));
                 }

@@ -32,6 +32,7 @@ namespace obleVex
         /// computed from it.
         /// </summary>
         int _startTickCount = 0;
+        Assembly _disposingAssembly = null;
 
         public SDKTraceAdvance()
         {
@@ -154,6 +155,8 @@ namespace obleVex
 
         public void Dispose()
         {
+            // Dispose(bool) is called from here, so the user's assembly is taken at this frame.
+            _disposingAssembly = Assembly.GetCallingAssembly();
             Dispose(true);
             // Take yourself off the Finalization queue
             // to prevent finalization code for this object
@@ -173,7 +176,7 @@ namespace obleVex
             {
                 if (disposing && SDKTrace.IsTracingEnabled() && _isReturnTraced == false)
                 {
-                    TraceSourceType traceSourceType = ConnectorInfo.GetTraceSourceType(Assembly.GetCallingAssembly());
+                    TraceSourceType traceSourceType = ConnectorInfo.GetTraceSourceType(_disposingAssembly ?? Assembly.GetCallingAssembly());
 
                     string message = String.Empty;
 
