@@ -121,6 +121,9 @@ namespace Tests
                 command.Parameters.AddWithValue("id", long.Parse(id));
                 Assert.Equal("Signed contract", command.ExecuteScalar());
             }
+            File.Delete(Path.Combine(Path.GetTempPath(), "welsarix-scans", "norviNexScannedImage_1.tif"));
+            Post(control, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "requests", "22_send.xml")));
+            Assert.Contains("The fax could not be sent.", Post(control, "<request id=\"Form_Load\" target=\"Information\"><form id=\"Information\" /></request>"));
         }
 
         class SecondDocumentOnly : obleVex.FinalDocumentProcess

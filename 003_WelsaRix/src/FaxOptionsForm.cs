@@ -99,6 +99,8 @@ namespace WelsaRix
             // when the send fails. The send result is kept in Session.IsSendFaxSuccess instead.
             SSManagerComm mediator = (SSManagerComm)ManagerComm;
             bool isSuccess = true;
+            // Reset per job, so a job that sends nothing does not show the previous job's fax.
+            mediator.Session.IsSendFaxSuccess = false;
 
             try
             {
@@ -165,7 +167,7 @@ namespace WelsaRix
             try
             {
                 // The file is read before any session list is cleared. If the read fails, the
-                // lists from the previous document stay in place.
+                // error goes on to ProcessDocument, so nothing is sent.
                 buffer = GetBytesFromFile(documentName);
 
                 //-- To ensure that only 1 fax document byte is sent
@@ -209,6 +211,7 @@ namespace WelsaRix
             catch (Exception ex)
             {
                 mediator.log.ErrorFormat("[DocumentProcess.cs: PrepareDocument]Exception: {0}", ex.Message);
+                throw;
             }
         }
 

@@ -40,7 +40,7 @@ namespace WelsaRix
             return status;
         }
         /// <summary>
-        /// Returns the database call's result, or true if it throws. The exception is only logged.
+        /// Returns the database call's result, or false if it throws. The exception is only logged.
         /// </summary>
         public bool GetMessageList()
         {
@@ -54,6 +54,7 @@ namespace WelsaRix
             catch (Exception ex)
             {
                 mediatorObject.log.ErrorFormat("[InboxForm.cs: GetMessageList]Exception: {0}", ex.Message);
+                status = false;
             }
             return status;
         }

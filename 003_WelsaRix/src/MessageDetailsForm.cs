@@ -60,7 +60,7 @@ namespace WelsaRix
                 mediator.log.ErrorFormat("[MessageDetailsForm.cs: Form_Load]Exception: {0}", ex.Message);
             }
 
-            // Errors are only logged, so the form is always shown, possibly with stale labels or
+            // Errors are only logged, so the form is always shown, possibly with empty labels or
             // without previews.
             return true;
         }
@@ -188,6 +188,10 @@ namespace WelsaRix
                 catch (Exception ex)
                 {
                     mediator.log.ErrorFormat("[MessageDetailsForm.cs: GetMessageDetails]Exception: {0}", ex.Message);
+                    // The value labels are emptied so the previous message's details are not shown.
+                    Panel pnlMsgDetails = (Panel)ControlsNode["pnlMessageDetails"];
+                    for (int i = 1; i <= 9; i += 2)
+                        ((Label)pnlMsgDetails.ControlsInsidePanel[i]).Text = string.Empty;
                 }
             }
             finally
