@@ -79,11 +79,11 @@ namespace calvaRex
         static PublishedKey()
         {
             _keyTypesDict = new Dictionary<string, Type>();
-            _keyTypesDict.Add("boolean", typeof(BooleanKey));
-            _keyTypesDict.Add("datetime", typeof(DateTimeKey));
-            _keyTypesDict.Add("float", typeof(FloatKey));
-            _keyTypesDict.Add("integer", typeof(IntegerKey));
-            _keyTypesDict.Add("string", typeof(StringKey));
+            _keyTypesDict.Add(XmlTags.BooleanKey, typeof(BooleanKey));
+            _keyTypesDict.Add(XmlTags.DateTimeKey, typeof(DateTimeKey));
+            _keyTypesDict.Add(XmlTags.FloatKey, typeof(FloatKey));
+            _keyTypesDict.Add(XmlTags.IntegerKey, typeof(IntegerKey));
+            _keyTypesDict.Add(XmlTags.StringKey, typeof(StringKey));
         }
 
 

@@ -575,7 +575,7 @@ namespace calvaRex
             string itemName = string.Empty;
             object itemValue = null;
 
-            XElement itemsElem = new XElement(("DataPublishing").ToLower());
+            XElement itemsElem = new XElement(PublishedKey.XmlTags.DataPublishing);
 
             try
             {
@@ -891,7 +891,7 @@ namespace calvaRex
                 }
                 else
                 {
-                    _publishingFieldsXmlElem = new XElement("ALDENEX_DATAPUBLISHING");
+                    _publishingFieldsXmlElem = new XElement(PublishedKey.MappedXmlTags.Root);
                 }
             }
 
