@@ -98,8 +98,8 @@ namespace obleVex
 
         /// <summary>
         /// Returns HandleEvent's result. The response text is built only when that result is true;
-        /// otherwise sdkResponse is an empty string. The fPreplaySession flag from HandleEvent is
-        /// passed as sendChangesOnly, so when it is true only the form's changes are sent. Any
+        /// otherwise sdkResponse is an empty string. The sendChangesOnly flag from HandleEvent is
+        /// passed on to CreateResponse, so when it is true only the form's changes are sent. Any
         /// exception is logged to an attached debugger, sdkResponse is set to empty and the
         /// exception is rethrown unchanged.
         /// </summary>
@@ -119,18 +119,18 @@ namespace obleVex
                         ConnectorInfo.GetTraceSourceType(this.GetType().Assembly));
                 }
 
-                bool fPreplaySession = false;
+                bool sendChangesOnly = false;
                 Form clientOutputForm = null;
 				
 				// Perform the actual action based on the request. This is the state machine of the
 				// connector.
                 bool retVal = this.FormsManager.HandleEvent(requestObj,
-                                        out clientOutputForm, out fPreplaySession);
+                                        out clientOutputForm, out sendChangesOnly);
 
                 // Create a response (client fml xml)
                 sdkResponse = string.Empty;
                 if (retVal != false)
-                    sdkResponse = this.ResponseManager.CreateResponse(clientOutputForm, fPreplaySession);
+                    sdkResponse = this.ResponseManager.CreateResponse(clientOutputForm, sendChangesOnly);
                 else
                     sdkResponse = string.Empty;
                 return retVal;

@@ -101,9 +101,9 @@ namespace obleVex
         /// </summary>
         /// <param name="encryptedFilename">encrypted file path</param>
         /// <param name="password">password used for encryption</param>
-        /// <param name="decryptefFilename">decrypted file path</param>
+        /// <param name="decryptedFilename">decrypted file path</param>
         /// <returns></returns>
-        public bool DecryptFileContent(String encryptedFilename, String password, ref String decryptefFilename)
+        public bool DecryptFileContent(String encryptedFilename, String password, ref String decryptedFilename)
         {
             bool retVal = false;
             if (_convertorType == null || _convertorInterop == null)
@@ -117,11 +117,11 @@ namespace obleVex
             {
                 parametersArray[0] = encryptedFilename;
                 parametersArray[1] = password;
-                parametersArray[2] = decryptefFilename;
+                parametersArray[2] = decryptedFilename;
                 retVal = (bool)decrypter.Invoke(_convertorInterop, parametersArray);
                 // Invoke writes by-ref outputs back into the argument array, so the output path is
                 // read from slot 2 after the call.
-                decryptefFilename = (string)parametersArray[2];
+                decryptedFilename = (string)parametersArray[2];
                 return retVal;
             }
 

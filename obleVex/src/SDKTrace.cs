@@ -23,8 +23,7 @@ namespace obleVex
     public static class SDKTrace
     {
         /// <summary>
-        /// Frame number used by the string overloads; the exception overloads pass the literal 2,
-        /// which is the same value.
+        /// Frame number passed by the overloads that take none.
         /// </summary>
         private static int _sdkCallFrameNo = 2;
 
@@ -84,7 +83,7 @@ namespace obleVex
             {
                 TraceSourceType traceSourceType = ConnectorInfo.GetTraceSourceType(Assembly.GetCallingAssembly());
 
-                Trace.WriteLineWithMethodNameLineNo(SDKTrace.FormatException(exception), Thread.CurrentThread.ManagedThreadId, traceSourceType, 2);
+                Trace.WriteLineWithMethodNameLineNo(SDKTrace.FormatException(exception), Thread.CurrentThread.ManagedThreadId, traceSourceType, _sdkCallFrameNo);
             }
         }
 
@@ -97,7 +96,7 @@ namespace obleVex
             if(SDKTrace.IsTracingEnabled())
             {
                 TraceSourceType traceSourceType = ConnectorInfo.GetTraceSourceType(Assembly.GetCallingAssembly());
-                Trace.WriteLineWithMethodNameLineNo(exceptionMessage, Thread.CurrentThread.ManagedThreadId, traceSourceType, 2);
+                Trace.WriteLineWithMethodNameLineNo(exceptionMessage, Thread.CurrentThread.ManagedThreadId, traceSourceType, _sdkCallFrameNo);
             }
 
             if (outputToDebugger == true)
@@ -136,7 +135,7 @@ namespace obleVex
                 if (ShareScanManagerComm.LocalSlotForTraceSourceType != null)
                     traceSourceType = (TraceSourceType)(Thread.GetData(ShareScanManagerComm.LocalSlotForTraceSourceType) ?? traceSourceType);
 
-                Trace.WriteLineWithMethodNameLineNo(exceptionMessage, Thread.CurrentThread.ManagedThreadId, traceSourceType, 2);
+                Trace.WriteLineWithMethodNameLineNo(exceptionMessage, Thread.CurrentThread.ManagedThreadId, traceSourceType, _sdkCallFrameNo);
             }
 
             // Unlike the public overloads, the SDK variants log to the debugger every time.
@@ -172,7 +171,7 @@ namespace obleVex
                 if (ShareScanManagerComm.LocalSlotForTraceSourceType != null)
                     traceSourceType = (TraceSourceType)(Thread.GetData(ShareScanManagerComm.LocalSlotForTraceSourceType) ?? traceSourceType);
 
-                Trace.WriteLineWithMethodNameLineNo(message, Thread.CurrentThread.ManagedThreadId, traceSourceType, 2);
+                Trace.WriteLineWithMethodNameLineNo(message, Thread.CurrentThread.ManagedThreadId, traceSourceType, _sdkCallFrameNo);
             }
 
             Debugger.Log(0, "", message + "\n");

@@ -15,7 +15,7 @@ namespace obleVex
     [Serializable]
 	public class TextBox : ListControlBase
 	{
-		#region Private Veriables
+		#region Private Variables
 		/// <summary>
 		/// Text and Format carry no DefaultValue, so XmlSerializer writes them whenever they are
 		/// not null, including when they hold an empty string.

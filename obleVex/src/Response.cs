@@ -12,7 +12,7 @@ namespace obleVex
     [XmlRoot("response")]
     public class Response
     {
-        #region Priavte Members
+        #region Private Members
         Form _responseConnForm;
         #endregion
 

@@ -93,16 +93,16 @@ namespace obleVex
                 // IsLicensed.
                 IsLicensed = false;
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
                 // A reflection call wraps the real failure in TargetInvocationException, so the
                 // wrapper is logged and its inner exception is rethrown, letting callers see the
                 // original exception type. Every later catch block in this class follows the same
                 // pattern.
-                LogException(argh);
+                LogException(invocationException);
                 // Throwing the inner exception object again starts its stack trace at this line;
                 // the logged wrapper still holds the trace from where it was first thrown.
-                throw argh.InnerException;
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -198,10 +198,10 @@ namespace obleVex
                         throw new Exception("Invalid Init Mode");
                 }
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -239,10 +239,10 @@ namespace obleVex
                 // logged and rethrown.
                 return ShareScanManagerComm.SetProperty((SDKProperties)propertyType, propertyValue);
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -275,10 +275,10 @@ namespace obleVex
                     return ShareScanManagerComm.GetProperty((SDKProperties)propertyType, ref propertyValue);
                 }
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -308,10 +308,10 @@ namespace obleVex
                 // checks it.
                 return ShareScanManagerComm.Initialize(deviceProfileXml);
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -343,10 +343,10 @@ namespace obleVex
                 // parameter.
                 return ShareScanManagerComm.Post(clientRequest, ref sdkResponse);
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -374,10 +374,10 @@ namespace obleVex
                 // the caller and the comm.
                 return ShareScanManagerComm.MaintainSession(maintainValue);
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -408,10 +408,10 @@ namespace obleVex
                 // result is returned.
                 return _createFinalDocument(ref errorMsg);
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
                 
             }
             catch (Exception exc)
@@ -441,10 +441,10 @@ namespace obleVex
                 // for the caller.
                 return _deleteFile(ref errorMsg, fileName);
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -470,10 +470,10 @@ namespace obleVex
                 // straight back.
                 return _getScanJobInfo(ref errorMsg);
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -497,10 +497,10 @@ namespace obleVex
                 // Needs a ProgressDialog handler; the message is passed on unchanged.
                 return _progressDialog(progressMessage);
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -523,10 +523,10 @@ namespace obleVex
                 // Needs a SendNotification handler, as the other Fire_ methods need theirs.
                 return _sendNotification();
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -553,10 +553,10 @@ namespace obleVex
                     return _dirtyEvent();
                 }
             }
-            catch (TargetInvocationException argh)
+            catch (TargetInvocationException invocationException)
             {
-                LogException(argh);
-                throw argh.InnerException;
+                LogException(invocationException);
+                throw invocationException.InnerException;
             }
             catch (Exception exc)
             {
@@ -596,10 +596,10 @@ namespace obleVex
                     // Description and Version below work the same way.
                     return ConnectorInfo.GetID(GetType());
                 }
-                catch (TargetInvocationException argh)
+                catch (TargetInvocationException invocationException)
                 {
-                    LogException(argh);
-                    throw argh.InnerException;
+                    LogException(invocationException);
+                    throw invocationException.InnerException;
                 }
                 catch (Exception exc)
                 {
@@ -620,10 +620,10 @@ namespace obleVex
                 {
                     return ConnectorInfo.GetFullName(GetType());
                 }
-                catch (TargetInvocationException argh)
+                catch (TargetInvocationException invocationException)
                 {
-                    LogException(argh);
-                    throw argh.InnerException;
+                    LogException(invocationException);
+                    throw invocationException.InnerException;
                 }
                 catch (Exception exc)
                 {
@@ -644,10 +644,10 @@ namespace obleVex
                 {
                     return ConnectorInfo.GetVendor(GetType());
                 }
-                catch (TargetInvocationException argh)
+                catch (TargetInvocationException invocationException)
                 {
-                    LogException(argh);
-                    throw argh.InnerException;
+                    LogException(invocationException);
+                    throw invocationException.InnerException;
                 }
                 catch (Exception exc)
                 {
@@ -667,10 +667,10 @@ namespace obleVex
                 {
                     return ConnectorInfo.GetDescription(GetType());
                 }
-                catch (TargetInvocationException argh)
+                catch (TargetInvocationException invocationException)
                 {
-                    LogException(argh);
-                    throw argh.InnerException;
+                    LogException(invocationException);
+                    throw invocationException.InnerException;
                 }
                 catch (Exception exc)
                 {
@@ -691,10 +691,10 @@ namespace obleVex
                 {
                     return ConnectorInfo.GetVersion(GetType());
                 }
-                catch (TargetInvocationException argh)
+                catch (TargetInvocationException invocationException)
                 {
-                    LogException(argh);
-                    throw argh.InnerException;
+                    LogException(invocationException);
+                    throw invocationException.InnerException;
                 }
                 catch (Exception exc)
                 {
@@ -759,10 +759,10 @@ namespace obleVex
                         ShareScanManagerComm.ConnectorServicesXml = value;
                     }
                 }
-                catch (TargetInvocationException argh)
+                catch (TargetInvocationException invocationException)
                 {
-                    LogException(argh);
-                    throw argh.InnerException;
+                    LogException(invocationException);
+                    throw invocationException.InnerException;
                 }
                 catch (Exception exc)
                 {
@@ -788,10 +788,10 @@ namespace obleVex
                         ShareScanManagerComm.DataPublishing = value;
                     }
                 }
-                catch (TargetInvocationException argh)
+                catch (TargetInvocationException invocationException)
                 {
-                    LogException(argh);
-                    throw argh.InnerException;
+                    LogException(invocationException);
+                    throw invocationException.InnerException;
                 }
                 catch (Exception exc)
                 {
@@ -813,10 +813,10 @@ namespace obleVex
                     // throws, and the exception is logged and rethrown.
                     return ShareScanManagerComm.LastError;
                 }
-                catch (TargetInvocationException argh)
+                catch (TargetInvocationException invocationException)
                 {
-                    LogException(argh);
-                    throw argh.InnerException;
+                    LogException(invocationException);
+                    throw invocationException.InnerException;
                 }
                 catch (Exception exc)
                 {

@@ -402,11 +402,11 @@ namespace obleVex
                 if (!String.IsNullOrEmpty(componentType))
                 {
                     // Remove the entries.
-                    string roofOfKeysToRemove = String.Concat(componentType, '\\', progidAttrib.Value);
+                    string rootOfKeysToRemove = String.Concat(componentType, '\\', progidAttrib.Value);
 
                     // DeleteSubKeyTree throws when the ProgId key is absent, for example on a
                     // second unregister; the catch below only traces it.
-                    Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree(roofOfKeysToRemove);
+                    Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree(rootOfKeysToRemove);
                 }
             }
             catch (Exception ex)
