@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J4 to J9: device sessions against the fax server stand-in (stubs/start-faxserver.sh).</summary>
+    /// <summary>Device sessions against the fax server stand-in (stubs/start-faxserver.sh).</summary>
     public class DeviceTests
     {
         internal static readonly string Profiles = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "profiles.xml"));

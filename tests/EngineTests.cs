@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J10 to J13: form engine, data publishing, licence and tracing.</summary>
+    /// <summary>Form engine, data publishing, licence and tracing.</summary>
     public class EngineTests
     {
         static readonly string DataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");

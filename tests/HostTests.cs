@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J1 to J3 and J14: registration, the admin page and the profiles.</summary>
+    /// <summary>Registration, the admin page and the profiles.</summary>
     public class HostTests
     {
         const string ConnectorKey = @"aldeNexShareScan\Connectors\WelsaRix.MainControl";

@@ -249,7 +249,7 @@ namespace WelsaRix
             ConfigureTab configureTab = (ConfigureTab)profile.Tab["configure"];
 
             //-- Web Service API location
-            FXAPI.wfApi fs = new FXAPI.wfApi(configureTab.APIUrl);
+            FXAPI.wfApi faxApi = new FXAPI.wfApi(configureTab.APIUrl);
             string results = string.Empty;
             long lFaxId = 0;
 
@@ -257,7 +257,7 @@ namespace WelsaRix
             {
                 // The web service matches the arrays by position. The recipient arrays must have
                 // equal lengths, and so must the document arrays.
-                results = fs.SendMessage(Convert.ToInt64(mediator.Session.UserId), mediator.Session.SenderName, mediator.Session.SenderCompany,
+                results = faxApi.SendMessage(Convert.ToInt64(mediator.Session.UserId), mediator.Session.SenderName, mediator.Session.SenderCompany,
                                               mediator.Session.Subject, mediator.Session.Note, mediator.Session.BillingCode,
                                               mediator.Session.ScheduleDate, mediator.Session.Priority, mediator.Session.OnHold,
                                               mediator.Session.NotifyOnSuccess, mediator.Session.NotifyOnFailed,

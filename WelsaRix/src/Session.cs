@@ -33,7 +33,7 @@ namespace WelsaRix
         private int _intPriority = 0, _intTypeAddressBook=0, _intTypeMessageList = 0 ;
         private long _intUserId = 0, _intAdminId = 0, _intFaxId = 0, _intMessageIdSelected = 0;
         private string _strScheduleDate = string.Empty, _strTrackingInfo = string.Empty, _strBillingCode = string.Empty, _strNotifyEmail = string.Empty;
-        private bool _bNoS = false, _bNoF = false, _bOnHold = false,_bIsSendFaxSuccess = false,_bIsNoLogin = false;
+        private bool _bNotifyOnSuccess = false, _bNotifyOnFailed = false, _bOnHold = false,_bIsSendFaxSuccess = false,_bIsNoLogin = false;
         private List<string> _strTrackingKey = new List<string>(), _strTrackingValue = new List<string>();
         /// <summary>
         /// Nothing in this class keeps the recipient lists the same length. Code that reads them by
@@ -179,14 +179,14 @@ namespace WelsaRix
 
         public bool NotifyOnSuccess
         {
-            get { return _bNoS; }
-            set { _bNoS = value; }
+            get { return _bNotifyOnSuccess; }
+            set { _bNotifyOnSuccess = value; }
         }
 
         public bool NotifyOnFailed
         {
-            get { return _bNoF; }
-            set { _bNoF = value; }
+            get { return _bNotifyOnFailed; }
+            set { _bNotifyOnFailed = value; }
         }
 
         public bool OnHold

@@ -202,9 +202,7 @@ namespace WelsaRix
 
             //prepare for the selected row
             DataView filtered_dv = new DataView(clsSelectedAB.dtAddressBook);
-            DataTable dt1 = new DataTable();
-            dt1.Columns.Add("AddressId", typeof(string));
-            dt1 = filtered_dv.ToTable(true, "AddressId");
+            DataTable selectedAddressIds = filtered_dv.ToTable(true, "AddressId");
             #endregion
 
             try
@@ -239,7 +237,7 @@ namespace WelsaRix
 
                     // Check which address book to show. 
                     // Revert button restores back to selected address book
-                    bool isAddressExist = (dt1.Select("AddressId = '" + EscapeFilterValue(cb.Tag) + "'").Length == 1);
+                    bool isAddressExist = (selectedAddressIds.Select("AddressId = '" + EscapeFilterValue(cb.Tag) + "'").Length == 1);
                     if (isAddressExist == false)
                     {
                         cb.Checked = BoolOptions.@false;

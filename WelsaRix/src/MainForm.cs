@@ -73,19 +73,19 @@ namespace WelsaRix
         {
             SSManagerComm mediator = (SSManagerComm)Mediator;
             Panel pnlFaxInfo = (Panel)ControlsNode["pnlFaxInfo"];
-            ComboBox pnlFaxOptions = (ComboBox)pnlFaxInfo.ControlsInsidePanel[2];
+            ComboBox ddlPriority = (ComboBox)pnlFaxInfo.ControlsInsidePanel[2];
             try
             {
                 // Clearing first keeps repeated loads from appending a second set of the three
                 // items.
-                pnlFaxOptions.Clear = BoolOptions.True;
+                ddlPriority.Clear = BoolOptions.True;
 
-                pnlFaxOptions.ItemsDictionary.Add(new ListBoxItem("Low", "10"));
-                pnlFaxOptions.ItemsDictionary.Add(new ListBoxItem("Default", "50"));
-                pnlFaxOptions.ItemsDictionary.Add(new ListBoxItem("High", "70"));
+                ddlPriority.ItemsDictionary.Add(new ListBoxItem("Low", "10"));
+                ddlPriority.ItemsDictionary.Add(new ListBoxItem("Default", "50"));
+                ddlPriority.ItemsDictionary.Add(new ListBoxItem("High", "70"));
                 // Index 1 is the "Default" entry with tag 50, so a fresh form sends priority 50
                 // unless changed.
-                pnlFaxOptions.SelectedIndex = 1;
+                ddlPriority.SelectedIndex = 1;
             }
             catch (Exception ex)
             {
